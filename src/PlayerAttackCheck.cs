@@ -55,10 +55,10 @@ public class PlayerAttackCheck: MonoBehaviour
     /// <param name="col">Col.</param>
     public void ApplyDamage (Collider col )
     {
-        if (col.gameObject.GetComponent<EnemyAI_Alternate>()) {
-            if (col.gameObject.GetComponent<EnemyAI_Alternate> ().canBeHit) {
-                col.gameObject.GetComponent<EnemyAI_Alternate> ().SetCanBeHit ();
-                col.gameObject.GetComponent<EnemyAI_Alternate> ().GetHit (damage, showBlood);
+        if (col.gameObject.GetComponent<EnemyAI>()) {
+            if (col.gameObject.GetComponent<EnemyAI> ().canBeHit) {
+                col.gameObject.GetComponent<EnemyAI> ().SetCanBeHit ();
+                col.gameObject.GetComponent<EnemyAI> ().GetHit (damage, showBlood);
             }
         }
 

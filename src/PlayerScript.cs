@@ -279,7 +279,7 @@ public class PlayerScript : MonoBehaviour
         currentFireTarget = null;
 
         foreach (GameObject go in enemiesInSight.ToArray()) {
-            if (!go.GetComponent<EnemyAI_Alternate>().isDead) {
+            if (!go.GetComponent<EnemyAI>().isDead) {
                 float distance = Vector3.Distance(go.transform.position, transform.position);
                 if (distance < closestDistance) {
                     closestDistance = distance;
@@ -337,7 +337,7 @@ public class PlayerScript : MonoBehaviour
 
 		if (currentFireTarget != null) {
 			if (Vector3.Distance(currentFireTarget.transform.position, transform.position) > 10) {
-				if (currentFireTarget.GetComponent<HealthManager>().health <= 10 || !currentFireTarget.GetComponent<EnemyAI_Alternate>().playerDetected) {
+				if (currentFireTarget.GetComponent<HealthManager>().health <= 10 || !currentFireTarget.GetComponent<EnemyAI>().playerDetected) {
 					player_weapon.slowmoa_active = true;
 				}
 			}

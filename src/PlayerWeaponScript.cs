@@ -86,7 +86,7 @@ public class PlayerWeaponScript : MonoBehaviour
 
                 if (hit.collider.CompareTag("Enemy"))
                 {                    
-                    EnemyAI_Alternate go = hit.collider.gameObject.GetComponent<EnemyAI_Alternate>();
+                    EnemyAI go = hit.collider.gameObject.GetComponent<EnemyAI>();
 					go.GetHit (damage, true);
 
                 } else if (hit.collider.CompareTag("Pedestrian")) {

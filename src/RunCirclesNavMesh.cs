@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.AI;
+
+public class RunCirclesNavMesh : MonoBehaviour
+{
+    public Transform[] waypoints;
+    int current;
+    NavMeshAgent agent;
+
+    void Start()
+    {
+        agent = GetComponent<NavMeshAgent>();
+    }
+
+    void Update()
+    {
+        if (agent.remainingDistance < 0.5f)
+        {
+            current = (current + 1) % waypoints.Length;
+            agent.SetDestination(waypoints[current].position);
+        }
+    }
+}
