@@ -94,14 +94,13 @@ namespace UnityEngine
                 if (b.enabled && b.started) Call(b, method);
         }
 
-        /// <summary>Calls a method by name, public or not, converting its one argument to the parameter's type.</summary>
+        /// <summary>Calls a method by name, public or not, converting its argument to the first parameter's type; the others keep their defaults.</summary>
         internal static object Call(object target, string method, object arg = null)
         {
             if (!methods.TryGetValue((target.GetType(), method), out MethodInfo m))
                 methods[(target.GetType(), method)] = m = target.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
             if (m == null) return null;
-            ParameterInfo[] p = m.GetParameters();
-            object[] args = p.Length == 0 ? null : new[] { arg == null || p[0].ParameterType.IsInstanceOfType(arg) ? arg : Convert.ChangeType(arg, p[0].ParameterType) };
+            object[] args = m.GetParameters().Select((p, i) => i > 0 ? p.DefaultValue : arg == null || p.ParameterType.IsInstanceOfType(arg) ? arg : Convert.ChangeType(arg, p.ParameterType)).ToArray();
             try { return m.Invoke(target, args); }
             catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
         }
@@ -139,14 +138,14 @@ namespace UnityEngine
             return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).Where(c => c.enabled).ToArray();
         }
 
-        /// <summary>Sends Enter or Exit to both objects of each pair of spheres that start or stop overlapping.</summary>
+        /// <summary>Sends Exit, then Enter, to both objects of each pair of spheres that stop or start overlapping.</summary>
         internal static void Touch(List<(Collider, Collider)> now)
         {
-            foreach (var (a, b) in now)
-                if (!touching.Contains((a, b))) Contact(a, b, "Enter");
             foreach (var (a, b) in touching)
                 if (!now.Contains((a, b)) && a.enabled && b.enabled && !a.destroyed && !b.destroyed && a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy)
                     Contact(a, b, "Exit");
+            foreach (var (a, b) in now)
+                if (!touching.Contains((a, b))) Contact(a, b, "Enter");
             touching = now;
         }
 
