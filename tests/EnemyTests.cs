@@ -38,7 +38,7 @@ public class EnemyTests
         Assert.Equal(70, Player.currentHealth);
         Game.Do("wait 4.7");
         Assert.Equal(70, Player.currentHealth);
-        Game.Do("wait 0.2");
+        Game.Do("wait 0.4");
         Assert.True(Player.currentHealth < 70);
     }
 

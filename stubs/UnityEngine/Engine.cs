@@ -14,14 +14,14 @@ namespace UnityEngine
     {
         public const float step = 0.02f;
         internal static List<GameObject> objects = new List<GameObject>();
-        internal static float time, realtime;
+        internal static double time, realtime;
         static List<Routine> routines = new List<Routine>();
         static List<Timer> timers = new List<Timer>();
         static List<(Collider, Collider)> touching = new List<(Collider, Collider)>();
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-        internal class Routine { public MonoBehaviour owner; public IEnumerator routine; public string name; public bool real; public float at; }
-        class Timer { public MonoBehaviour owner; public string name; public float at; public Action act; }
+        internal class Routine { public MonoBehaviour owner; public IEnumerator routine; public string name; public bool real; public double at; }
+        class Timer { public MonoBehaviour owner; public string name; public double at; public Action act; }
 
         /// <summary>Takes the object out of the scene: a prefab, which Instantiate copies into it.</summary>
         public static GameObject Prefab(GameObject g)
