@@ -42,7 +42,7 @@ namespace UnityEngine
             hit = default;
             float nearest = float.MaxValue;
             Vector3 dir = direction * (1 / direction.magnitude);
-            foreach (Collider c in Engine.Enabled<Collider>())
+            foreach (Collider c in Engine.InScene<Collider>().Where(k => k.enabled))
             {
                 Vector3 to = c.transform.position - origin;
                 float along = Vector3.Dot(to, dir);
@@ -60,9 +60,9 @@ namespace UnityEngine
 
         internal static void Step()
         {
-            foreach (Rigidbody body in Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()).ToArray())
+            foreach (Rigidbody body in Engine.InScene<Rigidbody>())
                 if (!body.isKinematic) body.transform.position = body.transform.position + body.velocity * Time.deltaTime;
-            Collider[] all = Engine.Enabled<Collider>().ToArray();
+            Collider[] all = Engine.InScene<Collider>().Where(c => c.enabled).ToArray();
             var now = new List<(Collider, Collider)>();
             for (int i = 0; i < all.Length; i++)
                 for (int j = i + 1; j < all.Length; j++)

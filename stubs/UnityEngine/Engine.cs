@@ -133,9 +133,10 @@ namespace UnityEngine
             timers.RemoveAll(t => t.owner == owner && t.name == name);
         }
 
-        internal static IEnumerable<T> Enabled<T>() where T : Behaviour
+        /// <summary>The components of that type on active objects.</summary>
+        internal static T[] InScene<T>()
         {
-            return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).Where(c => c.enabled).ToArray();
+            return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
         }
 
         /// <summary>Sends Exit, then Enter, to both objects of each pair of spheres that stop or start overlapping.</summary>

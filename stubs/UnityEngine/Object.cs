@@ -46,7 +46,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>()
         {
-            return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).FirstOrDefault();
+            return Engine.InScene<T>().FirstOrDefault();
         }
     }
 
