@@ -19,6 +19,7 @@ public static class Program
         Scenes.Register();
         Application.quitting += () => quit = true;
         SceneManager.LoadScene(0);
+        Engine.Run(Engine.step);
         string line;
         while (!quit && (line = Console.ReadLine()) != null)
         {
