@@ -88,7 +88,7 @@ public class EnemyAI : MonoBehaviour {
                 animator.SetBool("FightStance", true);
                 if (!inFightingStance)
                 {
-                    StartCoroutine(StartPunching());
+                    StartCoroutine("StartPunching");
                     inFightingStance = true;
                 }
             }
@@ -113,7 +113,8 @@ public class EnemyAI : MonoBehaviour {
             if (!wms)
             {
                 animator.SetBool("FightStance", false);
-                StopCoroutine(StartPunching());
+                StopCoroutine("StartPunching");
+                inFightingStance = false;
             }
             else
             {
@@ -141,7 +142,7 @@ public class EnemyAI : MonoBehaviour {
 			animator.SetTrigger("Punch");
 			yield return new WaitForSeconds(reHitTime);
 			animator.SetTrigger("HitStick");
-			StartCoroutine(StartPunching());
+			StartCoroutine("StartPunching");
 		}
 	}
 
@@ -254,7 +255,7 @@ public class EnemyAI : MonoBehaviour {
 
 		if (hm.health <= 0)
 		{
-			StopCoroutine(StartPunching());
+			StopCoroutine("StartPunching");
 			hitting = false;
 			hm.health = 0;
 			if (!isDead)

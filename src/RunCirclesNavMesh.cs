@@ -10,11 +10,12 @@ public class RunCirclesNavMesh : MonoBehaviour
     void Start()
     {
         agent = GetComponent<NavMeshAgent>();
+        agent.SetDestination(waypoints[current].position);
     }
 
     void Update()
     {
-        if (agent.remainingDistance < 0.5f)
+        if (!agent.pathPending && agent.remainingDistance < 0.5f)
         {
             current = (current + 1) % waypoints.Length;
             agent.SetDestination(waypoints[current].position);

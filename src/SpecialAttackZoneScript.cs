@@ -52,6 +52,9 @@ public class SpecialAttackZoneScript : MonoBehaviour
                 currentTarget = null;
             }
             ps.enemiesInSight.Remove (col.gameObject);
+        } else if (col.CompareTag ("Crate") && currentTarget_Dynamic == col.gameObject) {
+            currentTarget_Dynamic = null;
+            interactionType = InteractionType.none;
         }
     }
 }

@@ -31,6 +31,33 @@ public class EnemyTests
     }
 
     [Fact]
+    public void MeleeEnemyPunchesOnlyWhileThePlayerIsInReachAndItLives()
+    {
+        Game.Load(1);
+        Animator animator = Game.Get<Animator>("Enemy1");
+        Game.Do("move Enemy1 -1 0 0", "wait 3.2");
+        Assert.Equal(true, animator.parameters["Punch"]);
+
+        animator.parameters.Clear();
+        Game.Do("move Player 0 0 20", "wait 5");
+        Assert.False(animator.parameters.ContainsKey("HitStick"));
+        Game.Do("wait 4");
+        Assert.Equal(true, animator.parameters["Punch"]);
+
+        animator.parameters.Clear();
+        Game.Do("call Enemy1 GetHit 100", "wait 4.9");
+        Assert.False(animator.parameters.ContainsKey("Punch") || animator.parameters.ContainsKey("HitStick"));
+    }
+
+    [Fact]
+    public void GunnerPatrolsFromItsFirstWaypoint()
+    {
+        Game.Load(1, "move Enemy2 6 0 16");
+        Game.Do("wait 0.98");
+        Assert.True(Vector3.Distance(new Vector3(6, 0, 19.5f), GameObject.Find("Enemy2").transform.position) < 0.01f);
+    }
+
+    [Fact]
     public void GunnerIsReadyAgainOnlyFiveSecondsAfterABurst()
     {
         Game.Load(1);

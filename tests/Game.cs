@@ -10,12 +10,13 @@ using Xunit;
 /// <summary>Plays the example's scenes through the host's commands.</summary>
 static class Game
 {
-    /// <summary>Loads the scene as the start builds it and runs its first frame.</summary>
-    public static void Load(int scene)
+    /// <summary>Loads the scene as the start builds it, then places what the test moves, and runs its first frame.</summary>
+    public static void Load(int scene, params string[] moves)
     {
         Scenes.Register();
         Time.timeScale = 1;
         SceneManager.LoadScene(scene);
+        Do(moves);
         Engine.Run(Engine.step);
     }
 

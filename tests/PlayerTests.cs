@@ -192,9 +192,11 @@ public class PlayerTests
         Transform crate = GameObject.Find("Crate").transform;
         Assert.True(Player.inDynamicAction && Controller.isWalkOnly);
         Assert.Equal(new Vector3(-6, 1.5f, -11.8f), crate.position);
-        Game.Do("call Player DynamicActionButton", "move Player 0 0 0", "wait 0.04");
+        Game.Do("call Player DynamicActionButton", "wait 0.04", "move Player 0 0 0", "wait 0.04");
         Assert.False(Player.inDynamicAction || Controller.isWalkOnly);
         Assert.Equal(new Vector3(-6, 1.5f, -11.8f), crate.position);
         Assert.True(crate.GetComponent<Collider>().enabled);
+        Game.Do("call Player DynamicActionButton");
+        Assert.False(Player.inDynamicAction);
     }
 }

@@ -126,6 +126,8 @@ namespace UnityEngine.AI
         public float stoppingDistance;
         Vector3? destination;
 
+        /// <summary>The stand-in finds a path at once: none is ever pending.</summary>
+        public bool pathPending { get { return false; } }
         public float remainingDistance { get { return destination == null ? 0 : Vector3.Distance(transform.position, destination.Value); } }
 
         public bool SetDestination(Vector3 target)
