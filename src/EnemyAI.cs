@@ -76,7 +76,7 @@ public class EnemyAI : MonoBehaviour {
     IEnumerator ResetBurstLimit()
     {
         yield return new WaitForSeconds(5);
-        bulletsPerBurst = 1;
+        bulletsPerBurst = 3;
     }
     private void FixedUpdate()
     {

@@ -58,7 +58,7 @@ public class EnemyTests
     }
 
     [Fact]
-    public void GunnerIsReadyAgainOnlyFiveSecondsAfterABurst()
+    public void GunnerFiresItsNextBurstOfThreeOnlyFiveSecondsAfterOne()
     {
         Game.Load(1);
         Game.Do("move Enemy2 0 0 -7", "call Enemy1 AlertPartners", "wait 0.2");
@@ -66,7 +66,7 @@ public class EnemyTests
         Game.Do("wait 4.7");
         Assert.Equal(70, Player.currentHealth);
         Game.Do("wait 0.4");
-        Assert.True(Player.currentHealth < 70);
+        Assert.Equal(40, Player.currentHealth);
     }
 
     [Fact]
