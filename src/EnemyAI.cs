@@ -247,7 +247,7 @@ public class EnemyAI : MonoBehaviour {
 		{
 			if (showBlood)
 			{
-                GameObject go = Instantiate(bloodParticle, new Vector3(transform.position.x + 0.007f, transform.position.y + 1.37f, transform.position.z - 0.13f), Quaternion.identity) as GameObject;
+                GameObject go = Instantiate(bloodParticle, new Vector3(transform.position.x + 0.007f, transform.position.y + 1.37f, transform.position.z - 0.13f), Quaternion.identity);
 			}
 			hm.health = hm.health - damage;
 			GetComponent<AudioSource>().PlayOneShot(getHitAudio[Random.Range(0, getHitAudio.Length)]);
@@ -275,7 +275,7 @@ public class EnemyAI : MonoBehaviour {
 						{
 							if (gameManager.enemiesDefeated == gameManager.levelEnemies)
 							{
-								GameObject go = Instantiate(instantiateObject[i].gameObject) as GameObject;
+								GameObject go = Instantiate(instantiateObject[i].gameObject);
 								go.transform.position = new Vector3(transform.position.x, transform.position.y + 0.1f, transform.position.z);
 								go.SetActive(true);
 							}
@@ -284,14 +284,14 @@ public class EnemyAI : MonoBehaviour {
 						{
 							if (gameManager.enemiesDefeated == numberOfEnemies1[i])
 							{
-								GameObject go = Instantiate(instantiateObject[i].gameObject) as GameObject;
+								GameObject go = Instantiate(instantiateObject[i].gameObject);
 								go.transform.position = new Vector3(transform.position.x, transform.position.y + 0.1f, transform.position.z);
 								go.SetActive(true);
 							}
 						}
 						else if(instantiateAfter[i] == EnableAfter.ThisEnemyKilled)
 						{
-							GameObject go = Instantiate(instantiateObject[i].gameObject) as GameObject;
+							GameObject go = Instantiate(instantiateObject[i].gameObject);
 							go.transform.position = new Vector3(transform.position.x, transform.position.y + 0.1f, transform.position.z);
 							go.SetActive(true);
 						}

@@ -107,7 +107,7 @@ public class PlayerWeaponScript : MonoBehaviour
     public void ThrowBladeAttack ()
     {
         
-		GameObject go = Instantiate (bladeMesh, fireRaycastOrigin.transform.position, fireRaycastOrigin.transform.rotation) as GameObject;
+		GameObject go = Instantiate (bladeMesh, fireRaycastOrigin.transform.position, fireRaycastOrigin.transform.rotation);
 		go.GetComponent<Rigidbody> ().velocity = go.transform.forward * 20;
         
 
@@ -129,7 +129,7 @@ public class PlayerWeaponScript : MonoBehaviour
 
 		for (int i = 0; i < 3; i++) {
 			Debug.Log (count);
-			GameObject go = Instantiate(bladeMesh, new Vector3(transform.position.x, fireRaycastOrigin.transform.position.y, transform.position.z), Quaternion.Euler (new Vector3 (0, count, 0))) as GameObject;
+			GameObject go = Instantiate(bladeMesh, new Vector3(transform.position.x, fireRaycastOrigin.transform.position.y, transform.position.z), Quaternion.Euler (new Vector3 (0, count, 0)));
 			go.GetComponent<NinjaBlades> ().damageAmnt = 1000;
 			if (RandumThrow) {
 				count = count + 90 + UnityEngine.Random.Range (-20, 20);
