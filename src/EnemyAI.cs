@@ -247,7 +247,7 @@ public class EnemyAI : MonoBehaviour {
 		{
 			if (showBlood)
 			{
-                GameObject go = Instantiate(bloodParticle, new Vector3(transform.position.x + 0.007f, transform.position.y + 1.37f, transform.position.z - 0.13f), Quaternion.identity);
+                Instantiate(bloodParticle, new Vector3(transform.position.x + 0.007f, transform.position.y + 1.37f, transform.position.z - 0.13f), Quaternion.identity);
 			}
 			hm.health = hm.health - damage;
 			GetComponent<AudioSource>().PlayOneShot(getHitAudio[Random.Range(0, getHitAudio.Length)]);

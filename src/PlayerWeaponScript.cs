@@ -86,8 +86,7 @@ public class PlayerWeaponScript : MonoBehaviour
 
                 if (hit.collider.CompareTag("Enemy"))
                 {                    
-                    EnemyAI go = hit.collider.gameObject.GetComponent<EnemyAI>();
-					go.GetHit (damage, true);
+                    hit.collider.gameObject.GetComponent<EnemyAI>().GetHit (damage, true);
 
                 } else if (hit.collider.CompareTag("Pedestrian")) {
 
