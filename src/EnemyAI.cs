@@ -372,12 +372,12 @@ public class EnemyAI : MonoBehaviour {
 				{
 					GetComponent<NavMeshAgent>().enabled = false;
 				}
-				SpriteRenderer[] s=gameObject.GetComponentsInChildren<SpriteRenderer>();
-				foreach (var s1 in s)
+				SpriteRenderer[] sprites=gameObject.GetComponentsInChildren<SpriteRenderer>();
+				foreach (var sprite in sprites)
 				{
-					if (s1.transform.name == "radarSprite")
+					if (sprite.transform.name == "radarSprite")
 					{
-						s1.transform.gameObject.SetActive(false);
+						sprite.transform.gameObject.SetActive(false);
 					}
 				}
 				Invoke("Disable", 5f);

@@ -95,24 +95,24 @@ public class GameManager : MonoBehaviour {
     #endregion
 
 
-    public IEnumerator Slowmofalse(int tme)
+    public IEnumerator Slowmofalse(int seconds)
 	{
-		yield return new WaitForSecondsRealtime(tme);
+		yield return new WaitForSecondsRealtime(seconds);
 
 		SlowwMoDis();
 	}
 
-	public void PauseGame(int tme)
+	public void PauseGame(int timeScale)
 	{
-		player.GetComponent<Invector.CharacterController.vTopDownController>().PauseGame(tme);
+		player.GetComponent<Invector.CharacterController.vTopDownController>().PauseGame(timeScale);
 	}
-	public void PauseGameForCar(int tme)
+	public void PauseGameForCar(int timeScale)
 	{
-		Time.timeScale=tme;
+		Time.timeScale=timeScale;
 	}
-	public void lockmovment(bool mve)
+	public void lockmovment(bool lockMovement)
 	{
-		player.GetComponent<Invector.CharacterController.vTopDownController>().lockMovement=mve;
+		player.GetComponent<Invector.CharacterController.vTopDownController>().lockMovement=lockMovement;
 	}
 	//End Slow Motion
 	public void SlowwMoDis()
