@@ -37,21 +37,21 @@ public static class Program
     /// <summary>Runs one host command: call, wait, move, show or quit. False for quit.</summary>
     public static bool Host(string line)
     {
-        string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        switch (w.FirstOrDefault())
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        switch (words.FirstOrDefault())
         {
             case "call":
-                GameObject target = GameObject.Find(w[1]) ?? throw new ArgumentException("no active object " + w[1]);
-                target.SendMessage(w[2], w.Length < 4 ? null : double.TryParse(w[3], NumberStyles.Float, CultureInfo.InvariantCulture, out double d) ? d : w[3]);
+                GameObject target = GameObject.Find(words[1]) ?? throw new ArgumentException("no active object " + words[1]);
+                target.SendMessage(words[2], words.Length < 4 ? null : double.TryParse(words[3], NumberStyles.Float, CultureInfo.InvariantCulture, out double d) ? d : words[3]);
                 break;
             case "wait":
-                Engine.Run(Number(w[1]));
+                Engine.Run(Number(words[1]));
                 break;
             case "move":
-                Any(w[1]).transform.position = new Vector3(Number(w[2]), Number(w[3]), Number(w[4]));
+                Any(words[1]).transform.position = new Vector3(Number(words[2]), Number(words[3]), Number(words[4]));
                 break;
             case "show":
-                GameObject g = Any(w[1]);
+                GameObject g = Any(words[1]);
                 Console.WriteLine(g.name + " active=" + g.activeInHierarchy + " position=" + g.transform.position);
                 foreach (Component c in g.components)
                     Console.WriteLine("  " + c.GetType().Name + ": " + string.Join(", ", c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Select(f => f.Name + "=" + Show(f.GetValue(c)))));
@@ -61,7 +61,7 @@ public static class Program
             case null:
                 break;
             default:
-                Console.WriteLine("unknown command " + w[0]);
+                Console.WriteLine("unknown command " + words[0]);
                 break;
         }
         return true;
